@@ -860,7 +860,7 @@ public class GameController : MonoBehaviour
 #region All Menu
     public void SwitchIntro(bool on)
     {
-        SetPause(!on);
+        SetPause(on);
         ScreenGameGUI.SetActive(!on);
         intro.SetActive(on);
         Color deactiv = Color.white;

@@ -90,6 +90,8 @@ public class MenuManager : MonoBehaviour
 
     public void HidePanel(RectTransform panelRect)
     {
+        // Used to slide the menu panel off the screen
+        panelRect.anchoredPosition = new Vector2(Screen.width * 2, 0);
     }
 
     public void LoadLevel(int levelID)

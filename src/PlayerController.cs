@@ -163,6 +163,7 @@ public class PlayerController : MonoBehaviour
     public void Win()
     {
         isActive = false;
+        MissionCheck.Instance.Win = true;
         Debug.LogWarning("YOU WIN!");
         GameController.Instance.ScreenWin.SetActive(true);
         GameController.Instance.HideJOY();

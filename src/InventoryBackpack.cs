@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class InventoryBackpack : Inventory
+{
+    public static InventoryBackpack Instance;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class InventoryHotPanel : Inventory
+{
+    public static InventoryHotPanel Instance;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+}

@@ -1,0 +1,111 @@
+// Stand-in for Unity's physics, plain: every collider is the box position ± localScale/2. Rigidbodies
+// move by their velocity; the host's physics step sends the trigger and collision messages.
+using System;
+using System.Collections.Generic;
+using UnityHost;
+
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        public bool isTrigger;
+        public bool enabled = true;
+
+        internal Vector3 min { get { return transform.position - transform.localScale / 2; } }
+        internal Vector3 max { get { return transform.position + transform.localScale / 2; } }
+        internal bool live { get { return enabled && !destroyed && gameObject.activeInHierarchy; } }
+
+        internal bool Overlaps(Vector3 lo, Vector3 hi)
+        {
+            Vector3 a = min, b = max;
+            return lo.x < b.x && hi.x > a.x && lo.y < b.y && hi.y > a.y && lo.z < b.z && hi.z > a.z;
+        }
+
+        internal bool Contains(Vector3 p)
+        {
+            Vector3 a = min, b = max;
+            return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z;
+        }
+    }
+
+    public class BoxCollider : Collider { }
+    public class MeshCollider : Collider { }
+
+    public class CharacterController : Collider
+    {
+        // Moves one axis at a time; an axis is refused when it would push the box into a solid
+        // collider that it was not already touching.
+        public void Move(Vector3 motion)
+        {
+            var solids = new List<Collider>();
+            foreach (Collider c in Host.Colliders())
+                if (!c.isTrigger && !Host.SameTree(c, this) && !c.Overlaps(min, max)) solids.Add(c);
+            float[] step = { motion.x, motion.y, motion.z };
+            for (int axis = 0; axis < 3; axis++)
+            {
+                Vector3 d = new Vector3(axis == 0 ? step[0] : 0, axis == 1 ? step[1] : 0, axis == 2 ? step[2] : 0);
+                if (!solids.Exists(c => c.Overlaps(min + d, max + d))) transform.position += d;
+            }
+        }
+    }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity;
+        public bool isKinematic;
+        public bool useGravity = true;
+    }
+
+    public class Collision
+    {
+        public GameObject gameObject;
+        public Collider collider;
+        public Vector3 relativeVelocity;
+        public Transform transform { get { return gameObject.transform; } }
+    }
+
+    public struct Ray
+    {
+        public Vector3 origin, direction;
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point;
+        public Collider collider;
+        public float distance;
+        public Transform transform { get { return collider.transform; } }
+    }
+
+    public static class Physics
+    {
+        public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray.origin, ray.direction, out hit); }
+
+        // The nearest solid box along the ray, boxes that contain the origin skipped.
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit)
+        {
+            hit = new RaycastHit { distance = float.MaxValue };
+            Vector3 d = direction.normalized;
+            foreach (Collider c in Host.Colliders())
+            {
+                if (c.isTrigger || c.Contains(origin)) continue;
+                float near = 0, far = float.MaxValue;
+                float[] o = { origin.x, origin.y, origin.z }, dir = { d.x, d.y, d.z };
+                float[] lo = { c.min.x, c.min.y, c.min.z }, hi = { c.max.x, c.max.y, c.max.z };
+                bool miss = false;
+                for (int i = 0; i < 3 && !miss; i++)
+                {
+                    if (Math.Abs(dir[i]) < 1e-7f) { miss = o[i] < lo[i] || o[i] > hi[i]; continue; }
+                    float t1 = (lo[i] - o[i]) / dir[i], t2 = (hi[i] - o[i]) / dir[i];
+                    near = Math.Max(near, Math.Min(t1, t2));
+                    far = Math.Min(far, Math.Max(t1, t2));
+                    miss = near > far;
+                }
+                if (!miss && near < hit.distance)
+                    hit = new RaycastHit { distance = near, point = origin + d * near, collider = c };
+            }
+            return hit.collider != null;
+        }
+    }
+}
