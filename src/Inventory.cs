@@ -16,7 +16,9 @@ public class Inventory : MonoBehaviour
         {
             ItemStats stats = Instantiate(ItemsSetup.Instance.itemsDictionary[type]);
             stats.parentInventory = this;
+            stats.count = count;
             AddItem(stats);
+            return;
         }
         itemsDictionary[type].count = count;
         UpdateSlot(type);
