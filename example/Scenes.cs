@@ -257,7 +257,10 @@ public static class Scenes
         Loot("Wood2", ItemType.Wood, new Vector3(4, 0.5f, 3));
         Loot("Stone1", ItemType.Stone, new Vector3(-4, 0.5f, 0));
         Loot("Stone2", ItemType.Stone, new Vector3(-4, 0.5f, 3));
-        Loot("Fish1", ItemType.Fish, new Vector3(8, 0.5f, -4));
+        // A fishing spot: like water it stays in the world, so a missed try can be tried again.
+        LootItem fish = Loot("Fish1", ItemType.Fish, new Vector3(8, 0.5f, -4));
+        fish.IsWater = true;
+        fish.isFinite = false;
         LootItem water = Loot("Water1", ItemType.Water, new Vector3(8, 0.5f, 4));
         water.IsWater = true;
         water.isFinite = false;
