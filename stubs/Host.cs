@@ -66,7 +66,7 @@ namespace UnityHost
 
         static void ClearScene()
         {
-            foreach (GameObject o in Objects) MarkDestroyed(o);
+            foreach (GameObject o in Objects.ToList()) MarkDestroyed(o);
             Objects.Clear();
             coroutines.Clear();
             toDestroy.Clear();

@@ -33,8 +33,8 @@ namespace UnityEngine
 
     public class CharacterController : Collider
     {
-        // Moves one axis at a time; an axis is refused when it would push the box into a solid
-        // collider that it was not already touching.
+        // Moves one axis at a time; on an axis that would push the box into a solid collider that
+        // it was not already touching, it moves up to that collider (as Unity stops at the contact).
         public void Move(Vector3 motion)
         {
             var solids = new List<Collider>();
@@ -43,10 +43,19 @@ namespace UnityEngine
             float[] step = { motion.x, motion.y, motion.z };
             for (int axis = 0; axis < 3; axis++)
             {
-                Vector3 d = new Vector3(axis == 0 ? step[0] : 0, axis == 1 ? step[1] : 0, axis == 2 ? step[2] : 0);
-                if (!solids.Exists(c => c.Overlaps(min + d, max + d))) transform.position += d;
+                foreach (Collider c in solids)
+                {
+                    float s = step[axis];
+                    if (!c.Overlaps(min + Along(axis, s), max + Along(axis, s))) continue;
+                    float gap = s > 0 ? Get(c.min, axis) - Get(max, axis) : Get(c.max, axis) - Get(min, axis);
+                    step[axis] = s > 0 ? Math.Max(0, gap - 1e-4f) : Math.Min(0, gap + 1e-4f);
+                }
+                transform.position += Along(axis, step[axis]);
             }
         }
+
+        static Vector3 Along(int axis, float s) { return new Vector3(axis == 0 ? s : 0, axis == 1 ? s : 0, axis == 2 ? s : 0); }
+        static float Get(Vector3 v, int axis) { return axis == 0 ? v.x : axis == 1 ? v.y : v.z; }
     }
 
     public class Rigidbody : Component
