@@ -38,7 +38,6 @@ public static class Program
             else if (w[0] == "key") Host.PressKey(Enum.Parse<KeyCode>(w[1]));
             else if (w[0] == "touch") Host.AddTouch(Enum.Parse<TouchPhase>(w[1]), Number(w[2]), Number(w[3]));
             else if (w[0] == "show") Show(Find(w[1]));
-            else if (w[1] == "SetActive") Find(w[0]).SetActive(bool.Parse(w[2]));
             else Press(Find(w[0]), w[1], w.Length > 2 ? w[2] : null);
         }
         catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is KeyNotFoundException)
@@ -58,7 +57,7 @@ public static class Program
     }
 
     // A button press: the first public method of that name on the object's components whose
-    // parameter takes the argument.
+    // parameter takes the argument; else SetActive switches the object itself.
     static void Press(GameObject go, string method, string arg)
     {
         foreach (Component c in go.GetComponents<Component>())
@@ -78,7 +77,8 @@ public static class Program
                 }
                 return;
             }
-        Console.WriteLine("No method " + method + (arg == null ? "" : "(" + arg + ")") + " on " + go.name);
+        if (method == "SetActive" && bool.TryParse(arg, out bool on)) go.SetActive(on);
+        else Console.WriteLine("No method " + method + (arg == null ? "" : "(" + arg + ")") + " on " + go.name);
     }
 
     static bool TryConvert(string arg, Type type, out object value)

@@ -194,14 +194,11 @@ public class WorldTests : SceneTest
     [Fact]
     public void SetActiveSwitchesPlayerAndBots()
     {
-        Me.SetActive(false);
-        Assert.False(F("FPSController").GetComponent<PlayerController>().isActive);
-        var bot = F("Bot1").GetComponent<Player>();
-        bot.SetActive(false);
-        Assert.False(bot.GetComponent<ShootingBotController>().isActive);
-        bot.SetActive(true);
-        Me.SetActive(true);
-        Assert.True(bot.GetComponent<ShootingBotController>().isActive && F("FPSController").GetComponent<PlayerController>().isActive);
+        Run("FPSController SetActive false", "Bot1 SetActive false");
+        var bot = F("Bot1").GetComponent<ShootingBotController>();
+        Assert.False(bot.isActive || F("FPSController").GetComponent<PlayerController>().isActive);
+        Run("Bot1 SetActive true", "Tutor SetActive true");
+        Assert.True(bot.isActive && F("Bot1").activeSelf && F("Tutor").activeSelf);
     }
 
     [Fact]
