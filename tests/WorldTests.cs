@@ -198,7 +198,7 @@ public class WorldTests : SceneTest
         var bot = F("Bot1").GetComponent<ShootingBotController>();
         Assert.False(bot.isActive || F("FPSController").GetComponent<PlayerController>().isActive);
         Run("Bot1 SetActive true", "Tutor SetActive true");
-        Assert.True(bot.isActive && F("Bot1").activeSelf && F("Tutor").activeSelf);
+        Assert.True(bot.isActive && F("Bot1").activeSelf && Gc.tutor.activeSelf);
     }
 
     [Fact]
