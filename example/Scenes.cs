@@ -74,7 +74,7 @@ public static class Scenes
 
     static T With<T>(string name, Transform parent = null) where T : Component
     {
-        return Obj(name, Vector3.zero, parent).AddComponent<T>();
+        return Obj(name, parent == null ? Vector3.zero : parent.position, parent).AddComponent<T>();
     }
 
     static GameObject Box(string name, Vector3 position, Vector3 scale, bool trigger, string tag = "Untagged", Transform parent = null)
@@ -83,6 +83,12 @@ public static class Scenes
         go.transform.localScale = scale;
         go.AddComponent<BoxCollider>().isTrigger = trigger;
         return go;
+    }
+
+    static void Grid<T>(string name, Transform parent) where T : Inventory
+    {
+        var inventory = With<T>(name, parent);
+        inventory.gridLayoutGroup = inventory.gameObject.AddComponent<GridLayoutGroup>();
     }
 
     static GameObject Hidden(GameObject go) { go.SetActive(false); return go; }
@@ -128,13 +134,11 @@ public static class Scenes
         GameObject botBullet = Shot("BotBullet", "Bullet", true, 3, explosion, explSnd);
         GameObject grenade = Shot("Grenade", "PlayerBullet", false, 2, explosion, explSnd);
 
-        foreach (string name in new[] { "GBNHZshow", "LANRIDORFlurry", "Flurry", "sndCoin", "sndHealthPack", "sndDie", "sndEat", "sndFry", "SoundChopWood", "SoundChopStone", "sndGetHit" })
-            Obj(name, Vector3.zero);
-        GameObject.Find("GBNHZshow").AddComponent<GBNHZshow>();
-        GameObject.Find("LANRIDORFlurry").AddComponent<LANRIDORFlurry>();
-        GameObject.Find("Flurry").AddComponent<Analytics.Flurry>();
+        With<GBNHZshow>("GBNHZshow");
+        With<LANRIDORFlurry>("LANRIDORFlurry");
+        With<Analytics.Flurry>("Flurry");
         foreach (string name in new[] { "sndCoin", "sndHealthPack", "sndDie", "sndEat", "sndFry", "SoundChopWood", "SoundChopStone", "sndGetHit" })
-            GameObject.Find(name).AddComponent<AudioSource>();
+            With<AudioSource>(name);
         With<DayNightSurvival>("DayNightSurvival");
         Box("Ground", new Vector3(0, -0.5f, 0), new Vector3(100, 1, 100), false);
 
@@ -166,13 +170,11 @@ public static class Scenes
         wc.playingPanel = playing;
         wc.inventoryPanel = Hidden(Obj("InventoryPanel", Vector3.zero, ui));
         wc.BoxPanel = Hidden(Obj("BoxPanel", Vector3.zero, ui));
-        foreach (string name in new[] { "Backpack", "HotPanel", "Equipped", "BackpackBox", "Box" })
-            Obj(name, Vector3.zero, ui).AddComponent<GridLayoutGroup>();
-        GameObject.Find("Backpack").AddComponent<InventoryBackpack>().gridLayoutGroup = GameObject.Find("Backpack").GetComponent<GridLayoutGroup>();
-        GameObject.Find("HotPanel").AddComponent<InventoryHotPanel>().gridLayoutGroup = GameObject.Find("HotPanel").GetComponent<GridLayoutGroup>();
-        GameObject.Find("Equipped").AddComponent<InventoryEquipped>().gridLayoutGroup = GameObject.Find("Equipped").GetComponent<GridLayoutGroup>();
-        GameObject.Find("BackpackBox").AddComponent<InventoryBackpackBox>().gridLayoutGroup = GameObject.Find("BackpackBox").GetComponent<GridLayoutGroup>();
-        GameObject.Find("Box").AddComponent<Box_pack>().gridLayoutGroup = GameObject.Find("Box").GetComponent<GridLayoutGroup>();
+        Grid<InventoryBackpack>("Backpack", ui);
+        Grid<InventoryHotPanel>("HotPanel", ui);
+        Grid<InventoryEquipped>("Equipped", ui);
+        Grid<InventoryBackpackBox>("BackpackBox", ui);
+        Grid<Box_pack>("Box", ui);
         var recipes = With<RecipesWindow>("Recipes", ui);
         recipes.recipes = Recipes.Values.ToArray();
         recipes.buttons = recipes.recipes.Select(r => Obj("Recipe" + r.name, Vector3.zero, recipes.transform)).ToArray();
