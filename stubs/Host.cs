@@ -30,7 +30,6 @@ namespace UnityHost
 
         public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
         public static void RegisterAsset(string name, Object asset) { assets[name] = asset; }
-        public static bool TryAsset(string name, out Object asset) { return assets.TryGetValue(name, out asset); }
 
         // A registered asset, else a blank placeholder object kept out of the scene.
         public static Object Asset(string name)

@@ -52,19 +52,18 @@ namespace UnityEngine
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
-        public bool isStopped;
-        public Vector3 destination;
-        bool hasPath;
+        Vector3 destination;
+        bool hasPath, stopped;
 
         public bool isOnNavMesh { get { return true; } }
         public bool SetDestination(Vector3 target) { destination = target; hasPath = true; return true; }
-        public void Stop() { isStopped = true; }
-        public void Resume() { isStopped = false; }
+        public void Stop() { stopped = true; }
+        public void Resume() { stopped = false; }
 
         // Called by the host once a frame.
         internal void Tick()
         {
-            if (!hasPath || isStopped) return;
+            if (!hasPath || stopped) return;
             Vector3 to = destination - transform.position;
             float step = speed * Time.deltaTime;
             transform.position += to.magnitude <= step ? to : to.normalized * step;

@@ -22,7 +22,7 @@ namespace UnityEngine
         public TouchPhase phase;
     }
 
-    public enum KeyCode { None, P, Space, Escape }
+    public enum KeyCode { P }
 
     public static class Input
     {

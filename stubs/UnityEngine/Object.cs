@@ -143,12 +143,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void SendMessage(string methodName, object value)
-        {
-            foreach (Component c in components.ToList())
-                if (c is MonoBehaviour) Host.Call(c, methodName, value);
-        }
-
         public static GameObject Find(string name)
         {
             foreach (GameObject go in Host.Objects) if (go.name == name && go.activeInHierarchy) return go;

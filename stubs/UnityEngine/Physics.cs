@@ -70,7 +70,6 @@ namespace UnityEngine
         public GameObject gameObject;
         public Collider collider;
         public Vector3 relativeVelocity;
-        public Transform transform { get { return gameObject.transform; } }
     }
 
     public struct Ray
@@ -84,7 +83,6 @@ namespace UnityEngine
         public Vector3 point;
         public Collider collider;
         public float distance;
-        public Transform transform { get { return collider.transform; } }
     }
 
     public static class Physics
