@@ -276,7 +276,7 @@ public static class Scenes
         treasure.money = 250;
         GameObject coin = Host.Prefab(Box("Coin", Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), true));
         coin.AddComponent<Coin>().addMoney = 10;
-        foreach (int i in new[] { 1, 2 }) Instantiate(coin, new Vector3(0, 1, -3 * i), "Coin" + i);
+        foreach (int i in new[] { 1, 2 }) Object.Instantiate(coin, new Vector3(0, 1, -3 * i), Quaternion.identity).name = "Coin" + i;
         var pack = Obj("HealthPack", new Vector3(0, 1, -10)).AddComponent<HealthPack>();
         pack.addH = 100;
         pack.player = fps.GetComponent<Player>();
@@ -324,11 +324,6 @@ public static class Scenes
             sb.Shaders = new[] { new Material("BotRed"), new Material("BotBlue") };
             sb.meshObj = With<SkinnedMeshRenderer>("BotMesh" + i, bot.transform);
         }
-    }
-
-    static void Instantiate(GameObject prefab, Vector3 position, string name)
-    {
-        Object.Instantiate(prefab, position, Quaternion.identity).name = name;
     }
 
     static void BuildMenu()

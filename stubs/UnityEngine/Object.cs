@@ -38,18 +38,16 @@ namespace UnityEngine
                 copy.name = original.name + "(Clone)";
                 return copy;
             }
-            GameObject source = original is Component c ? c.gameObject : original as GameObject;
-            var map = new Dictionary<Object, Object>();
-            GameObject clone = Host.CloneTree(source, map);
-            clone.name = source.name + "(Clone)";
+            GameObject clone = Host.CloneTree(original as GameObject, new Dictionary<Object, Object>());
+            clone.name = original.name + "(Clone)";
             Host.AddToScene(clone);
-            return (T)map[original];
+            return (T)(Object)clone;
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = Instantiate(original);
-            Transform t = copy is Component c ? c.transform : (copy as GameObject).transform;
+            Transform t = (copy as GameObject).transform;
             t.position = position;
             t.rotation = rotation;
             return copy;
@@ -163,7 +161,6 @@ namespace UnityEngine
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public bool CompareTag(string t) { return gameObject.tag == t; }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         internal bool awake, started;
     }
 
