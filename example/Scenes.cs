@@ -145,7 +145,7 @@ public static class Scenes
         // The player: the moving root, and FPSController with the player's scripts and weapons.
         GameObject root = Obj("AnimatedCharacterTopDownCubeIslandSurvival", new Vector3(0, 1, 0));
         root.transform.localScale = new Vector3(0.8f, 2, 0.8f);
-        root.AddComponent<CharacterController>();
+        root.AddComponent<CharacterController>().isTrigger = true;
         var control = root.AddComponent<playerControl>();
         control.anim = root.AddComponent<Animator>();
         GameObject fps = Box("FPSController", root.transform.position, new Vector3(1, 2, 1), false, "Player", root.transform);
@@ -198,6 +198,7 @@ public static class Scenes
         gc.pltr = root.transform;
         gc.botMax = 2;
         gc.multiple = 10;
+        gc.canCook = true;
         gc.ScreenGameGUI = game;
         gc.ScreenWin = Hidden(Obj("ScreenWin", Vector3.zero, ui));
         gc.ScreenLose = Hidden(Obj("ScreenLose", Vector3.zero, ui));
@@ -275,7 +276,7 @@ public static class Scenes
         treasure.IsMoneyTresure = true;
         treasure.money = 250;
         GameObject coin = Host.Prefab(Box("Coin", Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), true));
-        coin.AddComponent<Coin>().addMoney = 10;
+        coin.AddComponent<Coin>().addMoney = 25;
         foreach (int i in new[] { 1, 2 }) Object.Instantiate(coin, new Vector3(0, 1, -3 * i), Quaternion.identity).name = "Coin" + i;
         var pack = Obj("HealthPack", new Vector3(0, 1, -10)).AddComponent<HealthPack>();
         pack.addH = 100;

@@ -398,9 +398,8 @@ public class GameController : MonoBehaviour
     public void Cook()
     {
 
-        bool b = InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.Meat);
-        // Cook requires the Meat key to be present and canCook to be true. ConsumeItem then
-        // removes one Meat only if its count is above zero.
+        bool b = InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.Meat) && InventoryBackpack.Instance.itemsDictionary[ItemType.Meat].count > 0;
+        // Cook requires Meat held (count above zero, as ConsumeItem tests) and canCook to be true.
         if (b && canCook)
         {
             // Fried meat is added before the raw meat is removed, so a full inventory can refuse

@@ -243,7 +243,7 @@ public class PlayerController : MonoBehaviour
             if (i.name == GameController.Instance.materials[0].name)
             {
                 // The build button appears only when the backpack has a bridge item.
-                if (InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.bridge))
+                if (InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.bridge) && InventoryBackpack.Instance.itemsDictionary[ItemType.bridge].count > 0)
                 {
                     GameController.Instance.buttonbuildbridge.SetActive(true);
                 }

@@ -132,18 +132,21 @@ public class SurvivalTests : SceneTest
     }
 
     [Fact]
-    public void CookNeedsCanCook()
+    public void CookNeedsCanCookAndMeatHeld()
     {
         Play();
-        Loot("Meat");
-        G("Cook");
-        Assert.Equal((1, -1), (Held(Meat), Held(FriedMeat)));
-        Gc.canCook = true;
+        Loot("Meat", "Meat");
         Gc.inventorypanel.SetActive(true);
-        G("Cook");
-        Assert.Equal((0, 1), (Held(Meat), Held(FriedMeat)));
+        G("Cook", "Cook");
+        Assert.Equal((0, 2), (Held(Meat), Held(FriedMeat)));
         Assert.False(Gc.inventorypanel.activeSelf);
         Assert.Contains("Sound: sndFry", Out);
+        G("Cook");
+        Assert.Equal((0, 2), (Held(Meat), Held(FriedMeat)));
+        Loot("Meat");
+        Gc.canCook = false;
+        G("Cook");
+        Assert.Equal((1, 2), (Held(Meat), Held(FriedMeat)));
     }
 
     [Fact]
@@ -215,7 +218,7 @@ public class SurvivalTests : SceneTest
         Go(-17, 10);
         Go(-14, 10);
         Assert.Equal(2, Hints());
-        Loot("bridge", "bridge");
+        Loot("bridge");
         Go(-17, 10);
         Assert.True(Gc.buttonbuildbridge.activeSelf);
         Go(0, 0);
@@ -224,7 +227,10 @@ public class SurvivalTests : SceneTest
         G("BtnBuild");
         Assert.Equal("BridgeBuilt", Gc.bridges[0].GetComponent<MeshRenderer>().sharedMaterial.name);
         Assert.True(Gc.bridges[0].GetComponent<MeshCollider>().enabled);
-        Assert.Equal((1, 1), (Held(bridge), PlayerPrefs.GetInt("bridge0")));
+        Assert.Equal((0, 1), (Held(bridge), PlayerPrefs.GetInt("bridge0")));
+        Go(0, 0);
+        Go(-17, 25);
+        Assert.False(Gc.buttonbuildbridge.activeSelf);
     }
 
     [Fact]

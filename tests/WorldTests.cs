@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityHost;
@@ -109,7 +110,7 @@ public class WorldTests : SceneTest
     }
 
     [Fact]
-    public void CoinsBobSpinAndPayWhenWalkedInto()
+    public void CoinsBobSpinAndPayForAWeaponWhenWalkedInto()
     {
         Run("GameController SwitchIntro false", "wait 0.5");
         Transform coin2 = F("Coin2").transform;
@@ -117,8 +118,11 @@ public class WorldTests : SceneTest
         Assert.InRange(coin2.position.y, 1.1f, 1.125f);
         Run("axis Vertical -1", "wait 1.2");
         Assert.Null(F("Coin1"));
-        Assert.Equal(10, F("FPSController").GetComponent<PlayerController>().money);
+        Assert.Equal(25, F("FPSController").GetComponent<PlayerController>().money);
         Assert.Contains("Sound: sndCoin", Output.ToString());
+        Run("wait 1.2", "axis Vertical 0", "Shop Open", "Shop Buy 1");
+        var shop = F("Shop").GetComponent<Shop>();
+        Assert.Equal(new[] { 0, 0, 4 }, new[] { shop.money, F("FPSController").GetComponent<PlayerController>().money, shop.mags[1] });
     }
 
     [Fact]
@@ -140,7 +144,7 @@ public class WorldTests : SceneTest
     }
 
     [Fact]
-    public void StickMovesAndTurnsOnTheGroundJumpLiftsWaterSlows()
+    public void StickMovesAndTurnsOnTheGroundEvenAfterLongFallsJumpLiftsWaterSlows()
     {
         Transform root = F("AnimatedCharacterTopDownCubeIslandSurvival").transform;
         var anim = root.GetComponent<Animator>();
@@ -159,6 +163,8 @@ public class WorldTests : SceneTest
         root.position = new Vector3(0, 1, 0);
         Run("wait 0.1");
         Assert.Equal(1f, anim.values["Speed_f"]);
+        Run("axis Vertical 0", "Bot1 SetActive false", "Bot2 SetActive false", "wait 62");
+        Assert.InRange(root.position.y, 1f, 1.01f);
     }
 
     [Fact]
@@ -202,11 +208,16 @@ public class WorldTests : SceneTest
     }
 
     [Fact]
-    public void BotBulletsExplodeOnTanksButLeaveThemKinematic()
+    public void BotBulletsExplodeOnceOnThePlayerAndOnTanksLeavingThemKinematic()
     {
-        Object.Instantiate(F("Bot1").GetComponent<WeaponController>().weapons[0].bullet, new Vector3(3, 1, 13), Quaternion.identity).GetComponent<Rigidbody>().velocity = Vector3.forward * 20;
-        Run("GameController SwitchIntro false", "wait 0.2");
+        GameObject bullet = F("Bot1").GetComponent<WeaponController>().weapons[0].bullet;
+        Object.Instantiate(bullet, new Vector3(3, 1, 13), Quaternion.identity).GetComponent<Rigidbody>().velocity = Vector3.forward * 20;
+        Run("GameController SwitchIntro false", "Bot1 SetActive false", "Bot2 SetActive false", "wait 0.2");
         Assert.NotNull(F("Explosion(Clone)"));
         Assert.True(F("Tank").GetComponent<Rigidbody>().isKinematic);
+        Object.Instantiate(bullet, new Vector3(0, 1, 3.05f), Quaternion.identity).GetComponent<Rigidbody>().velocity = Vector3.forward * -20;
+        Run("wait 0.2");
+        Assert.Equal(2, Host.Objects.Count(o => o.name == "Explosion(Clone)"));
+        Assert.InRange(Me.health, 10000 - 50, 10000 - 40);
     }
 }

@@ -33,7 +33,7 @@ namespace UnityEngine
 
     public class CharacterController : Collider
     {
-        // Moves one axis at a time; on an axis that would push the box into a solid collider that
+        // Moves one axis at a time; where the box's sweep along an axis meets a solid collider that
         // it was not already touching, it moves up to that collider (as Unity stops at the contact).
         public void Move(Vector3 motion)
         {
@@ -46,7 +46,7 @@ namespace UnityEngine
                 foreach (Collider c in solids)
                 {
                     float s = step[axis];
-                    if (!c.Overlaps(min + Along(axis, s), max + Along(axis, s))) continue;
+                    if (!c.Overlaps(min + Along(axis, Math.Min(0, s)), max + Along(axis, Math.Max(0, s)))) continue;
                     float gap = s > 0 ? Get(c.min, axis) - Get(max, axis) : Get(c.max, axis) - Get(min, axis);
                     step[axis] = s > 0 ? Math.Max(0, gap - 1e-4f) : Math.Min(0, gap + 1e-4f);
                 }
