@@ -20,7 +20,6 @@ public class PlayerData : MonoBehaviour
     public float waterMax = 100f;
     public float oxygenCurrent = 100f;
     public float oxygenMax = 100f;
-    public float warmCurrent = 100f;
     public float warmMax = 100f;
     public float warmCoaf = 1f;
 
