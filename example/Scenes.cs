@@ -120,6 +120,7 @@ public static class Scenes
         g.isBullet = isBullet;
         g.delay = delay;
         g.energy = 10;
+        g.radius = 5;
         g.postEffect = effect;
         g.explSnd = sound;
         g.byPlayer = tag == "PlayerBullet";

@@ -402,9 +402,10 @@ public class GameController : MonoBehaviour
         // Cook requires Meat held (count above zero, as ConsumeItem tests) and canCook to be true.
         if (b && canCook)
         {
-            // Fried meat is added before the raw meat is removed, so a full inventory can refuse
-            // the new type while the meat is still consumed.
+            // Fried meat is added before the raw meat is removed; if a full inventory refuses the
+            // new type, the meat is kept and nothing is cooked.
             LootTheItem(ItemType.FriedMeat);
+            if (!canloot) return;
             ConsumeItem(ItemType.Meat);
             weaponController.CloseInventory();
             sndFry.Play();
@@ -529,9 +530,8 @@ public class GameController : MonoBehaviour
 
     public void ProcessLoot(Collider other, bool isEnter)
     {
-        // The loot button follows the latest enter or exit event, even if other loot is still in
-        // range.
-        btnLoot.SetActive(isEnter);
+        // The loot button stays on while other loot is still in range.
+        btnLoot.SetActive(isEnter || lootsInRange.Any(l => l != null && l != other));
         if (isEnter)
         {
             if (!lootsInRange.Contains(other)) lootsInRange.Add(other);
@@ -571,8 +571,9 @@ public class GameController : MonoBehaviour
                             LootTheItem(lootItem);
                         }
                         SetPause(false);
-                        // Water sources stay in the world so they can be looted again.
-                        if (!lootItem.IsWater) { Destroy(lootItem.gameObject); }
+                        // Water sources stay in the world so they can be looted again, and so does an
+                        // item that a full inventory refused.
+                        if (!lootItem.IsWater && canloot) { Destroy(lootItem.gameObject); }
                         btnLoot.SetActive(false);
                     }
                     else
@@ -586,9 +587,10 @@ public class GameController : MonoBehaviour
                 }
                 else
                 {
-                    // Money treasures add to the score and bypass the inventory, so canloot keeps
-                    // its previous value here.
+                    // Money treasures add to the score and bypass the inventory, so they are always
+                    // taken.
                     scores += lootItem.money;
+                    canloot = true;
                 }
             }
             if (canloot)

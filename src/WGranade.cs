@@ -33,10 +33,10 @@ public class WGranade : MonoBehaviour {
 		GameObject[] go = GameObject.FindGameObjectsWithTag ("Player");
 		foreach(GameObject gg in go){
 			float dist = Vector3.Distance(transform.position,gg.transform.position);
-			if(dist<5){
-				// Damage falls off linearly inside 5 units: at 2 units with energy 10 it deals
-				// (5-2)×10 = 30.
-				int d = (int)((5-dist)*energy);
+			if(dist<radius){
+				// Damage falls off linearly inside radius: at 2 units with radius 5 and energy 10
+				// it deals (5-2)×10 = 30.
+				int d = (int)((radius-dist)*energy);
 				gg.GetComponent<Player>().health-=d;
 			}
 		}
@@ -45,8 +45,8 @@ public class WGranade : MonoBehaviour {
 		// Animal-tagged objects must also carry a Player component, or this throws.
 		foreach(GameObject ggt in got){
 			float dist = Vector3.Distance(transform.position,ggt.transform.position);
-			if(dist<5){
-				int d = (int)((5-dist)*energy);
+			if(dist<radius){
+				int d = (int)((radius-dist)*energy);
 				ggt.GetComponent<Player>().health-=d;
 			}
 		}

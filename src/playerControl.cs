@@ -59,7 +59,9 @@ public class playerControl : MonoBehaviour
         }
         else
         {
-            // Each step adds gravity*deltaTime of fall speed, e.g. 0.02 per 0.02 s step.
+            // Each step adds gravity*deltaTime of fall speed, e.g. 0.02 per 0.02 s step; on the
+            // ground the fall speed starts again from 0.
+            if (controller.isGrounded) vSpeed = 0;
             vSpeed -= gravity * Time.deltaTime;
             vel.y = vSpeed;
 

@@ -89,14 +89,23 @@ public class SurvivalTests : SceneTest
     }
 
     [Fact]
-    public void FullBackpackRefusesLootAndCraftSpendsNothing()
+    public void FullBackpackRefusesLootAndCraftCookAndPickUpSpendNothing()
     {
         Play();
-        Loot("Wood", "Wood", "Stone");
+        Loot("Wood", "Wood", "Meat");
         Gc.playerData.InventoryMaxSize = 3;
         G("CraftItem Campfire");
-        Assert.Equal((-1, 2, 1), (Held(Campfire), Held(Wood), Held(Stone)));
+        Assert.Equal((-1, 2, 1), (Held(Campfire), Held(Wood), Held(Meat)));
         Assert.EndsWith("Can`t loot", Journal);
+        G("Cook");
+        Assert.Equal((1, -1), (Held(Meat), Held(FriedMeat)));
+        Assert.DoesNotContain("sndFry", Out);
+        Go(-4, 0);
+        G("LootTheItem", "wait 0.04");
+        Assert.True(GameObject.Find("Stone1") != null);
+        Go(-8, 4);
+        G("LootTheItem", "LootTheItem");
+        Assert.Equal(250, Gc.scores);
     }
 
     [Fact]

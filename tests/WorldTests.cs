@@ -155,6 +155,8 @@ public class WorldTests : SceneTest
         Assert.Equal(1f, anim.values["Speed_f"]);
         Run("axis Horizontal 0", "AnimatedCharacterTopDownCubeIslandSurvival jump", "wait 0.3");
         Assert.True(root.position.y > 2);
+        Run("wait 0.5");
+        Assert.InRange(root.position.y, 3.3f, 3.4f);
         Run("wait 1.5");
         Assert.InRange(root.position.y, 1f, 1.01f);
         root.position = new Vector3(12, 1, 12);

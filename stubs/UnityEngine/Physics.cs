@@ -35,8 +35,12 @@ namespace UnityEngine
     {
         // Moves one axis at a time; where the box's sweep along an axis meets a solid collider that
         // it was not already touching, it moves up to that collider (as Unity stops at the contact).
+        // isGrounded tells whether the last move was stopped from below.
+        public bool isGrounded { get; private set; }
+
         public void Move(Vector3 motion)
         {
+            isGrounded = false;
             var solids = new List<Collider>();
             foreach (Collider c in Host.Colliders())
                 if (!c.isTrigger && !Host.SameTree(c, this) && !c.Overlaps(min, max)) solids.Add(c);
@@ -49,6 +53,7 @@ namespace UnityEngine
                     if (!c.Overlaps(min + Along(axis, Math.Min(0, s)), max + Along(axis, Math.Max(0, s)))) continue;
                     float gap = s > 0 ? Get(c.min, axis) - Get(max, axis) : Get(c.max, axis) - Get(min, axis);
                     step[axis] = s > 0 ? Math.Max(0, gap - 1e-4f) : Math.Min(0, gap + 1e-4f);
+                    if (axis == 1 && s < 0) isGrounded = true;
                 }
                 transform.position += Along(axis, step[axis]);
             }
