@@ -4,7 +4,7 @@ using UnityHost;
 using Xunit;
 using static ItemType;
 
-// The game scene's survival jobs, from the start (issue 3).
+// The game scene's survival jobs, from the start.
 public class SurvivalTests : SceneTest
 {
     string Out { get { return Output.ToString(); } }
