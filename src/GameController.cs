@@ -309,7 +309,6 @@ public class GameController : MonoBehaviour
         PlayerPrefs.SetInt("playerXP", playerXP);
         PlayerPrefs.SetInt("playerLVL", playerLVL);
         PlayerPrefs.SetFloat("daytime", GameObject.Find("DayNightSurvival").GetComponent<DayNightSurvival>().time);
-        int counts = 0;
 
         // Save Items [x]
         foreach (ItemType item in System.Enum.GetValues(typeof(ItemType)))
@@ -448,7 +447,7 @@ public class GameController : MonoBehaviour
             isBuild = true;
             // hitInfo is the field filled by the downward raycast in CreateItem, so that raycast
             // must run first.
-            go = Instantiate(go, hitInfo.point + playerController.transform.forward, go.transform.rotation) as GameObject;
+            go = Instantiate(go, hitInfo.point + playerController.transform.forward, go.transform.rotation);
             creator.UpdateObj2(go);
         }
         else

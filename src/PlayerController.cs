@@ -218,7 +218,7 @@ public class PlayerController : MonoBehaviour
         { 
             // Quest trigger names must be plain integers indexing the bridges array, or the
             // conversion throws.
-            GameController.Instance.num = System.Convert.ToInt32(Coll.name.ToString());
+            GameController.Instance.num = System.Convert.ToInt32(Coll.name);
             Material i = GameController.Instance.bridges[GameController.Instance.num].GetComponent<MeshRenderer>().sharedMaterial;
           
             // Bridges are compared by material name; materials[0] marks one not yet built.
@@ -237,7 +237,7 @@ public class PlayerController : MonoBehaviour
         }
         if (Coll.CompareTag("Creator"))
         {
-            GameController.Instance.num = System.Convert.ToInt32(Coll.name.ToString());
+            GameController.Instance.num = System.Convert.ToInt32(Coll.name);
             Material i = GameController.Instance.bridges[GameController.Instance.num].GetComponent<MeshRenderer>().sharedMaterial;
           
             if (i.name == GameController.Instance.materials[0].name)

@@ -246,7 +246,7 @@ public class ShootingBotController : MonoBehaviour
         animator.SetBool("Death_b", true);
         if(agent.isActiveAndEnabled)agent.Stop();
 
-        GameObject body=(GameObject)Instantiate(BotRagDoll,transform.position,Quaternion.Euler(new Vector3(Random.Range(-5f,5f),180,Random.Range(-5f,5f))));
+        GameObject body=Instantiate(BotRagDoll,transform.position,Quaternion.Euler(new Vector3(Random.Range(-5f,5f),180,Random.Range(-5f,5f))));
 
         
 

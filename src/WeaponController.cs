@@ -56,7 +56,7 @@ public class WeaponController : MonoBehaviour
 
         // Melee weapons may have no bullet, or a bullet without a Rigidbody.
         if (w.bullet == null) return;
-        GameObject b = Instantiate(w.bullet, w.transform.position, w.transform.rotation) as GameObject;
+        GameObject b = Instantiate(w.bullet, w.transform.position, w.transform.rotation);
         Rigidbody rb = b.GetComponent<Rigidbody>();
         if (rb == null) return;
         if (hasAim)

@@ -54,7 +54,7 @@ public class playerControl : MonoBehaviour
         // 0.5 s after.
         if (needjump && jumptimer > 0)
         {
-            vel.y = (2 * 1);
+            vel.y = 2;
             jumptimer -= Time.deltaTime;
         }
         else
