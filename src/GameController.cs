@@ -462,10 +462,10 @@ public class GameController : MonoBehaviour
             if (type >= 0)
             {
                 creator.obj = go;
-                btnCreator.transform.localScale = new Vector3(1f, 1f, 1f);
-                btnCancel.transform.localScale = new Vector3(1f, 1f, 1f);
-                Slider.transform.localScale = new Vector3(1f, 1f, 1f);
-                Sliderhigh.transform.localScale = new Vector3(1f, 1f, 1f);
+                btnCreator.transform.localScale = Vector3.one;
+                btnCancel.transform.localScale = Vector3.one;
+                Slider.transform.localScale = Vector3.one;
+                Sliderhigh.transform.localScale = Vector3.one;
                 creator.objtype = it;
             }
         }
@@ -521,7 +521,7 @@ public class GameController : MonoBehaviour
         {
             // The build flag and type 1 are passed so the object goes into placement mode. This
             // happens only when there is ground under the player.
-            CreateObject(stats.type, stats.prefab, stats.prefab.transform.rotation, new Vector3(0, 0, 0), true, 1);
+            CreateObject(stats.type, stats.prefab, stats.prefab.transform.rotation, Vector3.zero, true, 1);
         }
 
     }
