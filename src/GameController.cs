@@ -119,8 +119,8 @@ public class GameController : MonoBehaviour
     public AudioSource SoundChopWood;
     public AudioSource SoundChopStone;
     private bool doMakeBots;
-    private float cccrt;
-    private bool cccrtb = false;
+    private float replayTimer;
+    private bool replayPending = false;
     private GameObject go;
     private float ktk;
     private float ktk2;
@@ -397,9 +397,9 @@ public class GameController : MonoBehaviour
     public void Cook()
     {
 
-        bool b = InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.Meat) && InventoryBackpack.Instance.itemsDictionary[ItemType.Meat].count > 0;
+        bool hasMeat = InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.Meat) && InventoryBackpack.Instance.itemsDictionary[ItemType.Meat].count > 0;
         // Cook requires Meat held (count above zero, as ConsumeItem tests) and canCook to be true.
-        if (b && canCook)
+        if (hasMeat && canCook)
         {
             // Fried meat is added before the raw meat is removed; if a full inventory refuses the
             // new type, the meat is kept and nothing is cooked.
@@ -987,7 +987,7 @@ public class GameController : MonoBehaviour
         PlayerPrefs.SetInt("t", 1);
         // The scene reload is deferred to Update and counted in unscaled time, so it still fires
         // while the game is paused.
-        cccrtb = true;
+        replayPending = true;
     }
 
     private void ClearItem(ItemType it)
@@ -1077,15 +1077,15 @@ public class GameController : MonoBehaviour
     {
         AgreessionControl();
 
-        if (cccrtb)
+        if (replayPending)
         {
-            cccrt += Time.unscaledDeltaTime;
+            replayTimer += Time.unscaledDeltaTime;
             // The "game" scene loads once 0.7 s of real time has passed since Replay.
-            if (cccrt > 0.7f)
+            if (replayTimer > 0.7f)
             {
                 SceneManager.LoadScene("game");
                 Time.timeScale = 1f;
-                cccrtb = false;
+                replayPending = false;
             }
         }
     }

@@ -63,9 +63,9 @@ public class MenuManager : MonoBehaviour
 
     }
 
-    public void SetGameMode(int a)
+    public void SetGameMode(int mode)
     {
-        playerInfo.GAMEMODE = a;
+        playerInfo.GAMEMODE = mode;
     }
 
 

@@ -219,10 +219,10 @@ public class PlayerController : MonoBehaviour
             // Quest trigger names must be plain integers indexing the bridges array, or the
             // conversion throws.
             GameController.Instance.num = System.Convert.ToInt32(Coll.name);
-            Material i = GameController.Instance.bridges[GameController.Instance.num].GetComponent<MeshRenderer>().sharedMaterial;
+            Material bridgeMaterial = GameController.Instance.bridges[GameController.Instance.num].GetComponent<MeshRenderer>().sharedMaterial;
           
             // Bridges are compared by material name; materials[0] marks one not yet built.
-            if (i.name == GameController.Instance.materials[0].name)
+            if (bridgeMaterial.name == GameController.Instance.materials[0].name)
             {
                 if (timer < 0)
                 {
@@ -238,9 +238,9 @@ public class PlayerController : MonoBehaviour
         if (Coll.CompareTag("Creator"))
         {
             GameController.Instance.num = System.Convert.ToInt32(Coll.name);
-            Material i = GameController.Instance.bridges[GameController.Instance.num].GetComponent<MeshRenderer>().sharedMaterial;
+            Material bridgeMaterial = GameController.Instance.bridges[GameController.Instance.num].GetComponent<MeshRenderer>().sharedMaterial;
           
-            if (i.name == GameController.Instance.materials[0].name)
+            if (bridgeMaterial.name == GameController.Instance.materials[0].name)
             {
                 // The build button appears only when the backpack has a bridge item.
                 if (InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.bridge) && InventoryBackpack.Instance.itemsDictionary[ItemType.bridge].count > 0)

@@ -27,7 +27,7 @@ public class ShootingBotController : MonoBehaviour
 
     public Material[] Shaders;
     public SkinnedMeshRenderer meshObj;
-    int a;
+    int weaponIndex;
 
     // Use this for initialization
     void Start()
@@ -40,9 +40,9 @@ public class ShootingBotController : MonoBehaviour
         agent = GetComponent<NavMeshAgent>();
         p_dv = Vector3.zero;
         state = 0;
-        // a selects which of the four weapon meshes the bot carries and which weapon it returns to
-        // after firing.
-        a = Random.Range(0, 4);
+        // weaponIndex selects which of the four weapon meshes the bot carries and which weapon it
+        // returns to after firing.
+        weaponIndex = Random.Range(0, 4);
 
     }
 
@@ -56,7 +56,7 @@ public class ShootingBotController : MonoBehaviour
             if (state == 0)
             {
                 weapons.ChangeWeaponToZERO();
-                weaponsMesh[a].SetActive(true);
+                weaponsMesh[weaponIndex].SetActive(true);
 
 
                 animator.SetInteger("WeaponType_int", 0);
@@ -141,7 +141,7 @@ public class ShootingBotController : MonoBehaviour
                         weapons.ArtTo(player.position + new Vector3(Random.Range(-0.5f, 0.5f), Random.Range(-0.5f, 0.5f), Random.Range(-0.5f, 0.5f)));
                         weapons.Fire();
 
-                        weaponsMesh[a].SetActive(false);
+                        weaponsMesh[weaponIndex].SetActive(false);
 
                         // Maps weapon ids 0 to 3 to the animator weapon types 1, 2, 9 and 4; the
                         // same value goes to both animators.
@@ -188,7 +188,7 @@ public class ShootingBotController : MonoBehaviour
                         
 
                         // After firing, the bot switches back to the weapon chosen at spawn.
-                        weapons.ChangeWeaponTo(a);
+                        weapons.ChangeWeaponTo(weaponIndex);
 
                     }
 
